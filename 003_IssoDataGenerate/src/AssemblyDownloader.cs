@@ -1,0 +1,53 @@
+using System;
+using System.IO;
+
+namespace IssoDataGenerate
+{
+    internal class AssemblyDownloader
+    {
+        public event EventHandler Finished;
+        
+        string assemblyName;
+
+        public AssemblyDownloader(string name)
+        {
+            this.assemblyName = name;
+
+            Start();
+        }
+
+        private void Start()
+        {
+            try
+            {
+                // На клиенте находим файл, если он есть
+                string filePath = AisModuleCore.aisAppCoordinator.UserAppDir + "\\" + assemblyName;
+
+                // Если файл существует, считаем его хэш
+                byte[] fileHash = File.Exists(filePath) ? IAis7Connect.ais7Assembly.GetFileHash(filePath) : null;
+
+                // Сервер сравнивает хэши и возвращает сборку только при их различии
+                using (MemoryStream job = AisModuleCore.aisAppCoordinator.Instance.GetModule<aisClientStart>().LoadAssembly(assemblyName, fileHash))
+                {
+                    // Если поток пуст, хэши сервера и клиента совпали
+                    if (job != null)
+                    {
+                        File.WriteAllBytes(filePath, job.ToArray());
+                        Console.WriteLine($"Assembly {assemblyName} loaded.");
+                    }
+                    else
+                        Console.WriteLine($"Assembly {assemblyName} skipped by hash equals.");
+                }
+            }
+
+
+            catch (Exception ex)
+            {
+                Console.WriteLine($"Error loading assembly {assemblyName}: {ex.Message}");
+            }
+
+            if(Finished != null)
+                Finished(this, null);
+        }
+    }
+}

@@ -1,0 +1,97 @@
+using IssoDataGenerate;
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.Net.Http;
+using Newtonsoft.Json;
+using System.Reflection;
+using MelmeLix;
+using System.IO;
+using System.Diagnostics;
+using System.IO.Compression;
+
+namespace IssoDataGenerate
+{
+    public class dgUpdateClient
+    {
+        string baseAddr = "https://portal.example";
+
+        Version getPortalVersionAsync()
+        {
+            try
+            {
+                string address = baseAddr + "/Home/lastAppVersion";
+                var client = new HttpClient();
+                var response = client.GetAsync(address).Result;
+                var rsp = response.Content.ReadAsStringAsync().Result;
+                var res = JsonConvert.DeserializeObject<Version>(rsp);
+                return res;
+            }
+            catch
+            {
+                return new Version();
+            }
+        }
+        bool needUpdateAsync()
+        {
+            Version appVersion = Assembly.GetAssembly(typeof(IdgModule)).GetName().Version;
+            Version newVersion = getPortalVersionAsync();
+            return newVersion > appVersion;
+        }
+
+        bool getUpdate()
+        {
+            string address = baseAddr + "/Home/ClientUpdate";
+            var client = new HttpClient();
+            var response = client.GetAsync(address).Result;
+
+            if (response.IsSuccessStatusCode)
+            {
+                var rsp = response.Content.ReadAsStreamAsync().Result;
+                var startPath = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
+                var zipPath = Path.Combine(startPath, "updates");
+
+                if(Directory.Exists(zipPath))
+                    Directory.Delete(zipPath, true);
+                Directory.CreateDirectory(zipPath);
+
+                var fileDest = Path.Combine(zipPath, "update.zip");
+                var fileStream = File.Create(fileDest);
+                rsp.Seek(0, SeekOrigin.Begin);
+                rsp.CopyTo(fileStream);
+                fileStream.Close();
+                ZipFile.ExtractToDirectory(Path.Combine(zipPath, "update.zip"), zipPath);
+                File.Delete(Path.Combine(zipPath, "update.zip"));
+                return true;
+            }
+            else
+                return false;
+        }
+
+        string updateClnExe => Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location), "aisClnUpdate.exe");
+
+        public bool execute()
+        {
+            if (System.IO.File.Exists(updateClnExe) && needUpdateAsync())
+            {
+                if (MessageBox.Show("Имеется обновление приложения. Обновление будет автоматически загружено и установлено", 
+                    Application.OpenForms[0].Text, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.Cancel)
+                    return false;
+                else
+                {
+                    try
+                    {
+                        if (getUpdate())
+                            Process.Start(updateClnExe);
+                        return false;
+                    }
+                    catch
+                    {
+                        return false;
+                    }
+                }
+            }
+            return true;
+        }
+    }
+}
