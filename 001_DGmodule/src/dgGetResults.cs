@@ -116,7 +116,7 @@ namespace DGmodule
             await Task.Run(() =>
             {
                 // Waits 2 s before the first query, then polls every 300 ms while the state is
-                // Process.
+                // InProgress.
                 Task.Delay(2000).Wait();
 
                 var t = getResult.GetTaskState(this.Id);
@@ -125,7 +125,7 @@ namespace DGmodule
                 // null.
                 if (t != null)
                 {
-                    while (t.State == dgTaskStateEnum.Process)
+                    while (t.State == dgTaskStateEnum.InProgress)
                     {
                         Task.Delay(300).Wait();
                         t = getResult.GetTaskState(this.Id);

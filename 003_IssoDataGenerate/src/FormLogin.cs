@@ -27,6 +27,22 @@ namespace IssoDataGenerate
         private Label label1;
         private PictureBox pictureBox1;
 
+        public FormLogin()
+        {
+            InitializeComponent();
+
+            // Модули, сборки которых синхронизируются с сервером, и имена файлов клиентских модулей среди них
+            mList = new[] { AisModuleCore.aisModuleEnum.SecLoc, AisModuleCore.aisModuleEnum.Callback };
+            dgDllList = new[] { "secloc", "ais7clientmodulecallback" };
+
+            // Сохраненный список адресов, последний использованный - первый
+            if (!string.IsNullOrEmpty(Properties.Settings.Default.serverHost))
+            {
+                textBoxAddrWCF.Properties.Items.AddRange(Properties.Settings.Default.serverHost.Split(';'));
+                textBoxAddrWCF.SelectedIndex = 0;
+            }
+        }
+
         private void ButtonOk_Click(object sender, EventArgs e)
         {
             setEnable(false);
@@ -386,6 +402,7 @@ namespace IssoDataGenerate
             this.buttonOk.ToolTip = "Для выполнения входа в систему \\nвведите адрес сервера, укажите набор данных и наж" +
     "мите кнопку \"Вход\"";
             this.buttonOk.ToolTipTitle = "Вход";
+            this.buttonOk.Click += new System.EventHandler(this.ButtonOk_Click);
             // 
             // label2
             // 
@@ -410,6 +427,8 @@ namespace IssoDataGenerate
             this.textBoxAddrWCF.ToolTip = "Укажите адрес сервера в локальной сети. Для обновления поля \"Набор данных\" нажмит" +
     "е клавишу \"Ввод\"";
             this.textBoxAddrWCF.ToolTipTitle = "Адрес сервера";
+            this.textBoxAddrWCF.CloseUp += new DevExpress.XtraEditors.Controls.CloseUpEventHandler(this.cb_CloseUp);
+            this.textBoxAddrWCF.KeyUp += new System.Windows.Forms.KeyEventHandler(this.cb_KeyUp);
             // 
             // label1
             // 
@@ -462,6 +481,7 @@ namespace IssoDataGenerate
             this.Name = "FormLogin";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "DGisso - вход в приложение";
+            this.Shown += new System.EventHandler(this.FormLogin_Shown);
             ((System.ComponentModel.ISupportInitialize)(this.comboBoxConnects.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.textBoxAddrWCF.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pbWarning)).EndInit();

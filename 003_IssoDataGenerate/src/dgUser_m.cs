@@ -124,7 +124,7 @@ namespace IssoDataGenerate
         public int UserId { get; set; }
         public Guid GuidId { get; set; }
         public UserSource Source { get; set; }
-        public bool Desktop => Source == UserSource.Internal || Source == UserSource.ABDM;
+        public bool Desktop => Source == UserSource.AisIsso || Source == UserSource.ABDM;
         public string Login { get; set; }
         public string FName { get; set; }
         public string LName { get; set; }
@@ -257,7 +257,7 @@ namespace IssoDataGenerate
                     }
                 }
                 else
-                    users.RemoveAll(i => i.Source != UserSource.Internal);
+                    users.RemoveAll(i => i.Source != UserSource.AisIsso);
                     
                 if (users.Count == 0)
                     return readOnlyItem();

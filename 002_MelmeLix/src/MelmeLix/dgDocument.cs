@@ -17,7 +17,10 @@ namespace MelmeLix
         dgFunc,
 
         [System.ComponentModel.Description("Мастер генерации данных")]
-        dgWizard
+        dgWizard,
+
+        [System.ComponentModel.Description("Печать и экспорт")]
+        DoPrint
     }
 
     /// <summary>
