@@ -26,14 +26,15 @@ namespace IAis7Connect
 
         public static T GetChannel<T>() => GetChannel<T>(aisAppCoordinator.Instance.ServerHost, aisAppCoordinator.Instance.Port);
 
-        /// <summary>One channel an address, made anew once it has failed or closed.</summary>
+        /// <summary>One channel a contract and address, made anew once it has failed or closed.</summary>
         public static T GetChannel<T>(string host, int port)
         {
             var address = Address<T>(host, port);
+            var key = typeof(T).FullName + " " + address;
             lock (channels)
             {
-                if (!channels.TryGetValue(address, out var channel) || ((ICommunicationObject)channel).State > CommunicationState.Opened)
-                    channels[address] = channel = new ChannelFactory<T>(Binding(), address).CreateChannel();
+                if (!channels.TryGetValue(key, out var channel) || ((ICommunicationObject)channel).State > CommunicationState.Opened)
+                    channels[key] = channel = new ChannelFactory<T>(Binding(), address).CreateChannel();
                 return (T)channel;
             }
         }

@@ -1,0 +1,166 @@
+// Test helpers: the program started as its user starts it, beside its stand-in servers, and a user's hands on its
+// windows (each window runs on its own thread; the test thread waits for it, reads it and answers it).
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using AisModuleCore;
+using AisModuleCoreUI;
+using DGmodule;
+using DevExpress.XtraBars.Ribbon;
+using IssoDataGenerate;
+using StubServer;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+[CollectionDefinition("app")]
+public class AppCollection : ICollectionFixture<App> { }
+
+public class App
+{
+    public static StubHost Server { get; private set; }
+
+    public App()
+    {
+        if (Server != null) return;
+        Server = new StubHost();
+        Server.Start();
+        Start(login => { });
+    }
+
+    /// <summary>Run with start arguments: prints the DG service address, or the pDgUser editor's state.</summary>
+    static void Main(string[] args)
+    {
+        if (!args.Contains("pDgUser"))
+        {
+            Console.Write(dgConfig.DGhost + " " + dgConfig.DGport);
+            return;
+        }
+        dgConfig.UserId = "petrov";
+        var editor = (DevExpress.XtraEditors.Repository.RepositoryItemLookUpEdit)new pDgUser().Editor;
+        Console.Write(editor.ReadOnly + " " + ((MelmeLix.dgUser[])editor.DataSource).Single().Name);
+    }
+
+    /// <summary>Starts the program as its user does, hands its login window to the user, then closes it.</summary>
+    public static void Start(Action<FormLogin> user)
+    {
+        var program = Ui.Run(() => AppDomain.CurrentDomain.ExecuteAssembly(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "IssoDataGenerate.exe")));
+        var login = Ui.WaitFor<FormLogin>();
+        user(login);
+        Ui.Do(login, login.Close);
+        Assert.True(program.Join(20000));
+    }
+
+    /// <summary>Shows a login window until the user closes it or it closes itself.</summary>
+    public static void Login(Action<FormLogin> user)
+    {
+        var thread = Ui.Run(() => new FormLogin().ShowDialog());
+        user(Ui.WaitFor<FormLogin>());
+        Assert.True(thread.Join(20000));
+    }
+}
+
+/// <summary>The main window as the program runs it after a good licence check.</summary>
+public class MainWindow : IDisposable
+{
+    public readonly FormMainDataGen Form;
+    public readonly dgHelper Helper;
+    readonly Thread thread;
+
+    public MainWindow()
+    {
+        aisAppCoordinator.Instance.AddMouleType(typeof(dgHelper));
+        aisAppCoordinator.Instance.AddMouleType(typeof(dgGetResults));
+        thread = Ui.Run(() =>
+        {
+            aisUICoordinator.Instance.ApplicationForm = new FormMainDataGen();
+            Application.Run(aisUICoordinator.Instance.ApplicationForm);
+        });
+        Form = Ui.WaitFor<FormMainDataGen>();
+        Helper = aisAppCoordinator.Instance.GetModule<dgHelper>();
+    }
+
+    public RibbonPageGroup[] Groups => Form.Controls.OfType<RibbonControl>().Single().Pages.SelectMany(p => p.Groups).ToArray();
+
+    public RibbonPageGroup Group(MelmeLix.dgBarItem id) => Groups.Single(g => (MelmeLix.dgBarItem)g.Tag == id);
+
+    /// <summary>Clicks a ribbon command; the test thread goes on while the command's dialogs are open.</summary>
+    public void Click(string caption) => Form.BeginInvoke((Action)(() => Groups.SelectMany(g => g.ItemLinks).Single(i => i.Caption == caption).PerformClick()));
+
+    public void Dispose()
+    {
+        Ui.Do(Form, Form.Close);
+        Assert.True(thread.Join(20000));
+    }
+}
+
+public static class Ui
+{
+    public static Thread Run(Action window)
+    {
+        var thread = new Thread(() => window()) { IsBackground = true };
+        thread.SetApartmentState(ApartmentState.STA);
+        thread.Start();
+        return thread;
+    }
+
+    public static Form[] Forms()
+    {
+        while (true)
+            try { return Application.OpenForms.Cast<Form>().ToArray(); }
+            catch (InvalidOperationException) { }
+    }
+
+    public static T WaitFor<T>(Func<T, bool> match = null) where T : Form
+    {
+        for (var until = DateTime.Now.AddSeconds(20); DateTime.Now < until; Thread.Sleep(100))
+        {
+            var form = Forms().OfType<T>().FirstOrDefault(f => f.IsHandleCreated && f.Visible && (match == null || match(f)));
+            if (form != null) return form;
+        }
+        throw new TimeoutException("No window " + typeof(T).Name);
+    }
+
+    public static void Do(Control control, Action action) => control.Invoke(action);
+
+    public static T Get<T>(Control control, Func<T> value) => (T)control.Invoke(value);
+
+    public static object Field(object owner, string name)
+    {
+        for (var type = owner.GetType(); type != null; type = type.BaseType)
+        {
+            var field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+            if (field != null) return field.GetValue(owner);
+        }
+        throw new MissingFieldException(name);
+    }
+
+    /// <summary>Answers the next message box and returns its text.</summary>
+    public static string Answer(DialogResult result = DialogResult.OK)
+    {
+        var box = WaitFor<Form>(f => f.GetType().Name == "MessageBoxForm");
+        var text = (string)Field(box, "msgbox_text");
+        box.BeginInvoke((Action)(() => box.DialogResult = result));
+        while (Forms().Contains(box)) Thread.Sleep(50);
+        return text;
+    }
+
+    /// <summary>Types the file name into the open save dialog and saves.</summary>
+    public static void SaveAs(string path)
+    {
+        var dialog = WaitFor<Form>(f => f.GetType().Name == "DialogForm");
+        var owner = Field(dialog, "owner");
+        Do(dialog, () =>
+        {
+            ((ComboBox)Field(owner, "fileNameComboBox")).Text = path;
+            ((Button)Field(owner, "openSaveButton")).PerformClick();
+        });
+    }
+
+    /// <summary>A key released in the control, as the keyboard raises it.</summary>
+    public static void KeyUp(Control control, Keys key) =>
+        typeof(Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { new KeyEventArgs(key) });
+}
