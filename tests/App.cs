@@ -1,10 +1,11 @@
 // Test helpers: the program started as its user starts it, beside its stand-in servers, and a user's hands on its
-// windows (each window runs on its own thread; the test thread waits for it, reads it and answers it).
+// windows (the windows run on one UI thread; the test thread waits for them, reads them and answers them).
 using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using AisModuleCore;
 using AisModuleCoreUI;
@@ -26,6 +27,8 @@ public class App
     public App()
     {
         if (Server != null) return;
+        // The program and its servers share this process and its thread pool.
+        ThreadPool.SetMinThreads(64, 64);
         Server = new StubHost();
         Server.Start();
         Start(login => { });
@@ -51,35 +54,40 @@ public class App
         var login = Ui.WaitFor<FormLogin>();
         user(login);
         Ui.Do(login, login.Close);
-        Assert.True(program.Join(20000));
+        Assert.True(program.Wait(20000));
     }
 
-    /// <summary>Shows a login window until the user closes it or it closes itself.</summary>
+    /// <summary>Shows a login window, hands it to the user once its own Shown work is done, and closes it if the
+    /// user has not.</summary>
     public static void Login(Action<FormLogin> user)
     {
-        var thread = Ui.Run(() => new FormLogin().ShowDialog());
-        user(Ui.WaitFor<FormLogin>());
-        Assert.True(thread.Join(20000));
+        var login = new TaskCompletionSource<FormLogin>();
+        var closed = Ui.Run(() =>
+        {
+            var form = new FormLogin();
+            form.Shown += (s, e) => login.SetResult(form);
+            form.ShowDialog();
+        });
+        Assert.True(login.Task.Wait(20000));
+        try { user(login.Task.Result); }
+        finally { if (!closed.IsCompleted) Ui.Do(login.Task.Result, login.Task.Result.Close); }
+        Assert.True(closed.Wait(20000));
     }
 }
 
-/// <summary>The main window as the program runs it after a good licence check.</summary>
+/// <summary>The main window as the program shows it after a good licence check.</summary>
 public class MainWindow : IDisposable
 {
     public readonly FormMainDataGen Form;
     public readonly dgHelper Helper;
-    readonly Thread thread;
 
     public MainWindow()
     {
         aisAppCoordinator.Instance.AddMouleType(typeof(dgHelper));
         aisAppCoordinator.Instance.AddMouleType(typeof(dgGetResults));
-        thread = Ui.Run(() =>
-        {
-            aisUICoordinator.Instance.ApplicationForm = new FormMainDataGen();
-            Application.Run(aisUICoordinator.Instance.ApplicationForm);
-        });
-        Form = Ui.WaitFor<FormMainDataGen>();
+        FormMainDataGen form = null;
+        Assert.True(Ui.Run(() => (aisUICoordinator.Instance.ApplicationForm = form = new FormMainDataGen()).Show()).Wait(20000));
+        Form = form;
         Helper = aisAppCoordinator.Instance.GetModule<dgHelper>();
     }
 
@@ -93,18 +101,38 @@ public class MainWindow : IDisposable
     public void Dispose()
     {
         Ui.Do(Form, Form.Close);
-        Assert.True(thread.Join(20000));
     }
 }
 
 public static class Ui
 {
-    public static Thread Run(Action window)
+    static readonly Control thread = start();
+
+    static Control start()
     {
-        var thread = new Thread(() => window()) { IsBackground = true };
-        thread.SetApartmentState(ApartmentState.STA);
-        thread.Start();
-        return thread;
+        var ready = new TaskCompletionSource<Control>();
+        var ui = new Thread(() =>
+        {
+            var control = new Control();
+            control.CreateControl();
+            ready.SetResult(control);
+            Application.Run();
+        }) { IsBackground = true };
+        ui.SetApartmentState(ApartmentState.STA);
+        ui.Start();
+        return ready.Task.Result;
+    }
+
+    /// <summary>Runs window code on the UI thread; the task ends when it returns.</summary>
+    public static Task Run(Action window)
+    {
+        var done = new TaskCompletionSource<bool>();
+        thread.BeginInvoke((Action)(() =>
+        {
+            try { window(); done.SetResult(true); }
+            catch (Exception ex) { done.SetException(ex); }
+        }));
+        return done.Task;
     }
 
     public static Form[] Forms()

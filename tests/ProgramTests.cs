@@ -64,7 +64,6 @@ public class ProgramTests
             {
                 Assert.True(((PictureBox)Ui.Field(login, "pbWarning")).Visible);
                 Assert.False(enter(login).Enabled);
-                login.Close();
             });
         });
     }
@@ -74,11 +73,7 @@ public class ProgramTests
     {
         foreach (var dll in Directory.GetFiles(aisAppCoordinator.UserAppDir, "*.dll")) File.Delete(dll);
         Settings.Default.serverHost = "nohost.invalid;localhost";
-        App.Login(login =>
-        {
-            Assert.StartsWith("Имя пользователя или пароль не верны", signIn(login, 3));
-            Ui.Do(login, login.Close);
-        });
+        App.Login(login => Assert.StartsWith("Имя пользователя или пароль не верны", signIn(login, 3)));
         var before = downloads("SecLoc.dll");
         App.Login(login => Assert.StartsWith("Лицензионный ключ SenseLock не обнаружен", signIn(login, 10)));
         Assert.Equal("localhost;nohost.invalid", Settings.Default.serverHost);
@@ -102,7 +97,9 @@ public class ProgramTests
         App.Server.Data.LastAppVersion = "99.0";
         try
         {
-            App.Login(login => Assert.StartsWith("Имеется обновление приложения", Ui.Answer()));
+            var closed = Ui.Run(() => new FormLogin().ShowDialog());
+            Assert.StartsWith("Имеется обновление приложения", Ui.Answer());
+            Assert.True(closed.Wait(20000));
         }
         finally { App.Server.Data.LastAppVersion = "1.0.0.0"; }
         Assert.True(File.Exists(Path.Combine(dir, "updates", "whatsnew.txt")));

@@ -56,11 +56,12 @@ namespace DevExpress.XtraBars.Ribbon
 
     public class RibbonPageGroup : GroupBox
     {
-        readonly FlowLayoutPanel flow = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false, AutoSize = true };
+        readonly FlowLayoutPanel flow = new FlowLayoutPanel { Location = new Point(3, 16), WrapContents = false, AutoSize = true };
         public RibbonPageGroup(string text)
         {
             Text = text;
             AutoSize = true;
+            AutoSizeMode = AutoSizeMode.GrowAndShrink;
             Controls.Add(flow);
             ItemLinks = new OwnedCollection<BarItem>(item =>
             {
