@@ -1,5 +1,5 @@
 // Stand-in for the client framework's connection parts (IAis7Connect, AisModuleCoreUI, AisLog, AisSysUtils.aisSecretFile):
-// WCF channels over net.tcp, a channel a call, the application server's data contracts, the UI coordinator, a logger
+// WCF channels over net.tcp, the application server's data contracts, the UI coordinator, a logger
 // and a file store.
 using System;
 using System.Collections.Generic;
@@ -21,38 +21,53 @@ namespace IAis7Connect
 {
     public static class aisBinding
     {
-        public static NetTcpBinding Binding() => new NetTcpBinding(SecurityMode.None) { MaxReceivedMessageSize = int.MaxValue, ReaderQuotas = XmlDictionaryReaderQuotas.Max };
+        static readonly Dictionary<string, object> channels = new Dictionary<string, object>();
+
+        public static NetTcpBinding Binding() => new NetTcpBinding(SecurityMode.None) { MaxReceivedMessageSize = int.MaxValue, ReaderQuotas = XmlDictionaryReaderQuotas.Max, ReceiveTimeout = TimeSpan.FromDays(1) };
 
         public static string Address<T>(string host, int port) => $"net.tcp://{host}:{port}/";
 
         public static T GetChannel<T>() => GetChannel<T>(aisAppCoordinator.Instance.ServerHost, aisAppCoordinator.Instance.Port);
 
-        public static T GetChannel<T>(string host, int port) => (T)new CallChannel<T>(new ChannelFactory<T>(Binding(), Address<T>(host, port))).GetTransparentProxy();
+        public static T GetChannel<T>(string host, int port)
+        {
+            var address = Address<T>(host, port);
+            var key = typeof(T).FullName + " " + address;
+            lock (channels)
+            {
+                if (!channels.TryGetValue(key, out var channel))
+                    channels[key] = channel = new CallChannel<T>(new ChannelFactory<T>(Binding(), address)).GetTransparentProxy();
+                return (T)channel;
+            }
+        }
 
         public static T Connect<T>(string host, int port) => GetChannel<T>(host, port);
 
-        /// <summary>Makes each call on a channel of its own and closes it, so that calls from several threads
-        /// never share a session.</summary>
+        /// <summary>One channel a contract and address, its calls one at a time, made anew after a failure.</summary>
         class CallChannel<T> : RealProxy
         {
             readonly ChannelFactory<T> factory;
+            ICommunicationObject channel;
             public CallChannel(ChannelFactory<T> factory) : base(typeof(T)) { this.factory = factory; }
 
             public override IMessage Invoke(IMessage message)
             {
                 var call = (IMethodCallMessage)message;
-                var channel = (ICommunicationObject)factory.CreateChannel();
-                try
+                lock (factory)
                 {
-                    var args = call.Args;
-                    var result = call.MethodBase.Invoke(channel, args);
-                    channel.Close();
-                    return new ReturnMessage(result, args, args.Length, call.LogicalCallContext, call);
-                }
-                catch (TargetInvocationException ex)
-                {
-                    channel.Abort();
-                    return new ReturnMessage(ex.InnerException, call);
+                    if (channel == null || channel.State > CommunicationState.Opened) channel = (ICommunicationObject)factory.CreateChannel();
+                    try
+                    {
+                        var args = call.Args;
+                        var result = call.MethodBase.Invoke(channel, args);
+                        return new ReturnMessage(result, args, args.Length, call.LogicalCallContext, call);
+                    }
+                    catch (TargetInvocationException ex)
+                    {
+                        channel.Abort();
+                        channel = null;
+                        return new ReturnMessage(ex.InnerException, call);
+                    }
                 }
             }
         }
