@@ -45,7 +45,7 @@ namespace DevExpress.XtraBars.Ribbon
 
     public class RibbonPage : TabPage
     {
-        readonly FlowLayoutPanel flow = new FlowLayoutPanel { Dock = DockStyle.Fill };
+        readonly FlowLayoutPanel flow = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false };
         public RibbonPage()
         {
             Controls.Add(flow);

@@ -154,14 +154,15 @@ namespace DevExpress.XtraEditors.Repository
 
         static object member(object item, string name) => item?.GetType().GetProperty(name)?.GetValue(item);
 
-        /// <summary>A drop-down list of DataSource shown by DisplayMember, valued by ValueMember, with a button for
-        /// each editor button but the drop-down's own.</summary>
+        /// <summary>A drop-down list of DataSource shown by DisplayMember, valued by ValueMember, NullText while no
+        /// value is chosen, with a button for each editor button but the drop-down's own.</summary>
         internal override Control CreateEditor(object value, Action<object> changed)
         {
             var items = ((IEnumerable)DataSource ?? new object[0]).Cast<object>().ToList();
-            var box = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = DisplayMember, Enabled = !ReadOnly, Width = 320 };
+            var box = new ComboBox { DisplayMember = DisplayMember, Enabled = !ReadOnly, Width = 220 };
             box.Items.AddRange(items.ToArray());
             box.SelectedIndex = items.FindIndex(i => Equals(member(i, ValueMember), value));
+            if (box.SelectedIndex < 0) box.Text = NullText;
             box.SelectedIndexChanged += (s, e) => changed(member(box.SelectedItem, ValueMember));
             var panel = new FlowLayoutPanel { AutoSize = true, WrapContents = false, Margin = Padding.Empty };
             panel.Controls.Add(box);
