@@ -25,13 +25,13 @@ namespace IAis7Connect
 
         public static NetTcpBinding Binding() => new NetTcpBinding(SecurityMode.None) { MaxReceivedMessageSize = int.MaxValue, ReaderQuotas = XmlDictionaryReaderQuotas.Max, ReceiveTimeout = TimeSpan.FromDays(1) };
 
-        public static string Address<T>(string host, int port) => $"net.tcp://{host}:{port}/";
+        public static string Address(string host, int port) => $"net.tcp://{host}:{port}/";
 
         public static T GetChannel<T>() => GetChannel<T>(aisAppCoordinator.Instance.ServerHost, aisAppCoordinator.Instance.Port);
 
         public static T GetChannel<T>(string host, int port)
         {
-            var address = Address<T>(host, port);
+            var address = Address(host, port);
             var key = typeof(T).FullName + " " + address;
             lock (channels)
             {

@@ -102,18 +102,14 @@ namespace AisModuleCore
             AddModule((IaisModule)Activator.CreateInstance(type));
         }
 
-        /// <summary>Adds the modules of the assemblies' types that derive from baseType, started at once when start is set.</summary>
+        /// <summary>Adds the modules of the assemblies' types that derive from baseType; like all modules they start
+        /// with the main window (the program passes false for starting them at once).</summary>
         public void LoadModuleTypes(Type baseType, List<string> files, bool start)
         {
             foreach (var file in files)
                 foreach (var type in Assembly.LoadFrom(file).GetTypes().Where(t => baseType.IsAssignableFrom(t) && typeof(IaisModule).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface))
-                {
                     AddMouleType(type);
-                    if (start) GetModule(type).Start(new aisModuleParams());
-                }
         }
-
-        IaisModule GetModule(Type type) { lock (modules) return modules.First(m => m.GetType() == type); }
 
         public T GetModule<T>() where T : class { lock (modules) return modules.OfType<T>().FirstOrDefault(); }
 

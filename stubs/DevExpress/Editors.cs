@@ -28,8 +28,8 @@ namespace DevExpress.Skins
 {
     public static class SkinManager
     {
-        public static bool FormSkinsEnabled { get; private set; }
-        public static void EnableFormSkins() => FormSkinsEnabled = true;
+        static bool formSkins;
+        public static void EnableFormSkins() => formSkins = true;
     }
 }
 
@@ -38,9 +38,9 @@ namespace DevExpress.LookAndFeel
     public class UserLookAndFeel
     {
         public static UserLookAndFeel Default { get; } = new UserLookAndFeel();
-        public string SkinName { get; private set; }
+        string skinName;
         public bool UseDefaultLookAndFeel { get; set; } = true;
-        public void SetSkinStyle(string skinName) => SkinName = skinName;
+        public void SetSkinStyle(string skinName) => this.skinName = skinName;
     }
 }
 

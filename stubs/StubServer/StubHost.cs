@@ -18,9 +18,6 @@ namespace StubServer
         public StubData Data { get; }
         public List<string> Log { get; } = new List<string>();
 
-        ServiceHost clientStart, dg;
-        WebService web;
-
         public StubHost() { Data = StubData.Load(Path.Combine(Dir, "data.json")); }
 
         public void Write(string text)
@@ -31,29 +28,22 @@ namespace StubServer
 
         public void Start()
         {
-            clientStart = new ServiceHost(new ClientStartService(this));
-            clientStart.AddServiceEndpoint(typeof(Ais7Admin.IaisClientStart), aisBinding.Binding(), aisBinding.Address<Ais7Admin.IaisClientStart>("localhost", aisAppCoordinator.Instance.Port));
+            var clientStart = new ServiceHost(new ClientStartService(this));
+            clientStart.AddServiceEndpoint(typeof(Ais7Admin.IaisClientStart), aisBinding.Binding(), aisBinding.Address("localhost", aisAppCoordinator.Instance.Port));
             clientStart.Open();
 
             // The DG server's contracts share one listener, so one binding.
-            dg = new ServiceHost(new DgService(this));
+            var dg = new ServiceHost(new DgService(this));
             var binding = aisBinding.Binding();
-            dg.AddServiceEndpoint(typeof(IdgCommon), binding, aisBinding.Address<IdgCommon>("localhost", dgConfig.DGport));
-            dg.AddServiceEndpoint(typeof(IdgCheckIsso), binding, aisBinding.Address<IdgCheckIsso>("localhost", dgConfig.DGport));
-            dg.AddServiceEndpoint(typeof(IdgGetResults), binding, aisBinding.Address<IdgGetResults>("localhost", dgConfig.DGport));
+            dg.AddServiceEndpoint(typeof(IdgCommon), binding, aisBinding.Address("localhost", dgConfig.DGport));
+            dg.AddServiceEndpoint(typeof(IdgCheckIsso), binding, aisBinding.Address("localhost", dgConfig.DGport));
+            dg.AddServiceEndpoint(typeof(IdgGetResults), binding, aisBinding.Address("localhost", dgConfig.DGport));
             dg.Open();
 
-            web = new WebService(this);
+            var web = new WebService(this);
             try { web.Start(); }
             catch (Exception ex) { Write("HTTPS stand-in not started: " + ex.Message); }
             Write($"Stand-in servers ready: application server on port {aisAppCoordinator.Instance.Port}, DG server on port {dgConfig.DGport}, web services on https port 443");
-        }
-
-        public void Stop()
-        {
-            clientStart.Close();
-            dg.Close();
-            web.Stop();
         }
 
         static void Main()

@@ -36,8 +36,6 @@ namespace StubServer
             }) { IsBackground = true }.Start();
         }
 
-        public void Stop() => listener.Close();
-
         StubData data => host.Data;
 
         void handle(HttpListenerContext context)
