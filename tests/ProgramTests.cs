@@ -45,7 +45,7 @@ public class ProgramTests
     }
 
     [Fact]
-    public void J2_An_address_lists_its_data_sets_with_the_saved_one_preselected()
+    public void J2_An_address_lists_its_data_sets_with_the_saved_one_preselected_or_the_servers_own_message()
     {
         Settings.Default.dbSet = 10;
         App.Login(login =>
@@ -65,6 +65,14 @@ public class ProgramTests
                 Assert.True(((PictureBox)Ui.Field(login, "pbWarning")).Visible);
                 Assert.False(enter(login).Enabled);
             });
+            App.Server.Data.ConnectMessage = "Сервер закрыт на обслуживание";
+            try
+            {
+                login.BeginInvoke((Action)(() => { address(login).Text = "localhost"; Ui.KeyUp(address(login), Keys.Enter); }));
+                Assert.Equal("Сервер закрыт на обслуживание", Ui.Answer());
+            }
+            finally { App.Server.Data.ConnectMessage = null; }
+            Ui.Do(login, () => Assert.Equal(0, dataSets(login).Properties.Items.Count));
         });
     }
 

@@ -46,7 +46,8 @@ namespace StubServer
 
         public aisDbSet[] GetConnectList(out string message)
         {
-            message = null;
+            message = host.Data.ConnectMessage;
+            if (message != null) return new aisDbSet[0];
             return host.Data.DataSets.Select(d => new aisDbSet { Id = d.Id, Name = d.Name }).ToArray();
         }
 

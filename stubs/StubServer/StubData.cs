@@ -31,6 +31,8 @@ namespace StubServer
         }
 
         public List<DataSet> DataSets { get; set; }
+        /// <summary>The application server's own message in answer to the data-set list (as when closed for maintenance), or null.</summary>
+        public string ConnectMessage { get; set; }
         public Dictionary<string, string[]> Modules { get; set; }
         public Dictionary<int, Queue<aisMessage4User>> Messages { get; set; } = new Dictionary<int, Queue<aisMessage4User>>();
         public string DgHost { get; set; }
