@@ -35,7 +35,7 @@ class IssoDocument : dgDocument
 public class MainWindowTests
 {
     [Fact]
-    public void J8_A_module_item_lands_in_a_new_disabled_group_enabled_while_a_document_naming_it_is_active()
+    public void J8_A_module_item_lands_in_a_new_disabled_group_enabled_while_a_document_naming_it_is_active_and_scrolled_to()
     {
         using (var main = new MainWindow())
         {
@@ -50,6 +50,11 @@ public class MainWindowTests
                 main.Helper.TabbedViewMain.ActivateDocument(document.MainControl);
                 Assert.True(main.Group(dgBarItem.dgFunc).Enabled);
                 Assert.False(main.Group(dgBarItem.DoPrint).Enabled);
+
+                // The group comes after the window's own ones, past its right edge: the ribbon scrolls to it.
+                var group = main.Group(dgBarItem.dgFunc);
+                ((ScrollableControl)group.Parent).ScrollControlIntoView(group);
+                Assert.True(main.Form.ClientRectangle.Contains(main.Form.RectangleToClient(group.RectangleToScreen(group.ClientRectangle))));
             });
         }
     }

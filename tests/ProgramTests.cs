@@ -72,7 +72,7 @@ public class ProgramTests
                 Assert.Equal("Сервер закрыт на обслуживание", Ui.Answer());
             }
             finally { App.Server.Data.ConnectMessage = null; }
-            Ui.Do(login, () => Assert.Equal(0, dataSets(login).Properties.Items.Count));
+            Ui.Do(login, () => Assert.Empty(dataSets(login).Properties.Items));
         });
     }
 

@@ -1,6 +1,6 @@
 // Stand-in for the DevExpress ribbon and tabbed documents (XtraBars, Ribbon, Docking2010) on System.Windows.Forms:
-// a ribbon is a tab control whose groups show their items as buttons; a tabbed view shows each document's controls
-// in a tab and knows the active one.
+// a ribbon is a tab control whose groups show their items as buttons, in one row that scrolls sideways; a tabbed
+// view shows each document's controls in a tab and knows the active one.
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -34,7 +34,7 @@ namespace DevExpress.XtraBars.Ribbon
         public RibbonControl()
         {
             Dock = DockStyle.Top;
-            Height = 100;
+            Height = 155;
             Pages = new OwnedCollection<RibbonPage>(p => TabPages.Add(p));
         }
         public OwnedCollection<RibbonPage> Pages { get; }
@@ -45,7 +45,7 @@ namespace DevExpress.XtraBars.Ribbon
 
     public class RibbonPage : TabPage
     {
-        readonly FlowLayoutPanel flow = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false };
+        readonly FlowLayoutPanel flow = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false, AutoScroll = true };
         public RibbonPage()
         {
             Controls.Add(flow);
@@ -56,7 +56,7 @@ namespace DevExpress.XtraBars.Ribbon
 
     public class RibbonPageGroup : GroupBox
     {
-        readonly FlowLayoutPanel flow = new FlowLayoutPanel { Location = new Point(3, 16), WrapContents = false, AutoSize = true };
+        readonly FlowLayoutPanel flow = new FlowLayoutPanel { Location = new Point(3, 16), WrapContents = false, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink };
         public RibbonPageGroup(string text)
         {
             Text = text;
