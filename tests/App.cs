@@ -120,6 +120,7 @@ public static class Ui
         }) { IsBackground = true };
         ui.SetApartmentState(ApartmentState.STA);
         ui.Start();
+        if (!ready.Task.Wait(20000)) throw new TimeoutException("No UI thread");
         return ready.Task.Result;
     }
 
@@ -152,9 +153,15 @@ public static class Ui
         throw new TimeoutException("No window " + typeof(T).Name);
     }
 
-    public static void Do(Control control, Action action) => control.Invoke(action);
+    public static void Do(Control control, Action action) => Get(control, () => { action(); return true; });
 
-    public static T Get<T>(Control control, Func<T> value) => (T)control.Invoke(value);
+    /// <summary>Runs window code on the window's thread and waits for it, at most 20 s.</summary>
+    public static T Get<T>(Control control, Func<T> value)
+    {
+        var call = control.BeginInvoke(value);
+        if (!call.AsyncWaitHandle.WaitOne(20000)) throw new TimeoutException("The window does not answer");
+        return (T)control.EndInvoke(call);
+    }
 
     public static object Field(object owner, string name)
     {
@@ -172,7 +179,8 @@ public static class Ui
         var box = WaitFor<Form>(f => f.GetType().Name == "MessageBoxForm");
         var text = (string)Field(box, "msgbox_text");
         box.BeginInvoke((Action)(() => box.DialogResult = result));
-        while (Forms().Contains(box)) Thread.Sleep(50);
+        for (var until = DateTime.Now.AddSeconds(20); Forms().Contains(box); Thread.Sleep(50))
+            if (DateTime.Now > until) throw new TimeoutException("The message box stays open");
         return text;
     }
 

@@ -24,7 +24,9 @@ public class LibraryTests
     static string run(string args)
     {
         var start = new ProcessStartInfo("mono", $"\"{Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tests.exe")}\" {args}") { RedirectStandardOutput = true, UseShellExecute = false };
-        return Process.Start(start).StandardOutput.ReadToEnd();
+        var output = Process.Start(start).StandardOutput.ReadToEndAsync();
+        Assert.True(output.Wait(60000));
+        return output.Result;
     }
 
     [Fact]
@@ -62,6 +64,7 @@ public class LibraryTests
             var shown = new List<string>();
             for (var until = DateTime.Now.AddSeconds(20); !done.Task.Wait(50) && DateTime.Now < until;)
                 shown.Add(Ui.Get(wait, () => ((Label)Ui.Field(wait, "labelDescription")).Text));
+            Assert.True(done.Task.IsCompleted);
             Assert.Equal(dgTaskStateEnum.Done, done.Task.Result.State);
             Assert.Equal("Проверено сооружений: 3", done.Task.Result.Message);
             Assert.Contains(shown, text => Regex.IsMatch(text, @"^Проверка \(\d+\.\d%\)$"));
@@ -103,6 +106,7 @@ public class LibraryTests
             {
                 var asked = main.Form.BeginInvoke(call);
                 Assert.Equal(question, Ui.Answer(answer));
+                Assert.True(asked.AsyncWaitHandle.WaitOne(20000));
                 return (int[])main.Form.EndInvoke(asked);
             }
             Assert.Equal(new[] { 1, 2, 3 }, ask(() => dgHelper.GetIssoList("Модуль", dgModuleID.CheckIssoList),

@@ -60,12 +60,12 @@ public class MainWindowTests
     }
 
     [Fact]
-    public async Task J9_AddDocument_from_a_worker_thread_adds_a_tab()
+    public void J9_AddDocument_from_a_worker_thread_adds_a_tab()
     {
         using (var main = new MainWindow())
         {
             var document = new IssoDocument(main.Helper.Components, new[] { dgBarItem.dgMain });
-            await Task.Run(() => main.Helper.AddDocument(document));
+            Assert.True(Task.Run(() => main.Helper.AddDocument(document)).Wait(20000));
             Ui.Do(main.Form, () => Assert.Contains(document, main.Helper.TabbedViewMain.Documents));
             Assert.True(Ui.Get(main.Form, () => document.MainControl.Parent is TabPage page && page.Text == "Сооружения"));
         }
