@@ -11,4 +11,4 @@ SERVER=$!
 trap 'kill $SERVER' EXIT
 sleep 3
 cd 003_IssoDataGenerate/bin/Debug/net48
-if [ -n "$DISPLAY" ]; then mono IssoDataGenerate.exe "$@"; else xvfb-run -a mono IssoDataGenerate.exe "$@"; fi
+if [ -n "$DISPLAY" ]; then mono IssoDataGenerate.exe "$@"; else xvfb-run -a -s "-noreset -screen 0 1280x1024x24" mono IssoDataGenerate.exe "$@"; fi
