@@ -34,9 +34,16 @@ public class App
         Start(login => { });
     }
 
-    /// <summary>Run with start arguments: prints the DG service address, or the pDgUser editor's state.</summary>
+    /// <summary>Run with start arguments: prints the DG service address, the pDgUser editor's state, or the state an awaiter ends with.</summary>
     static void Main(string[] args)
     {
+        if (args.Contains("awaiter"))
+        {
+            var done = new TaskCompletionSource<MelmeLix.dgTaskState>();
+            new dgGetResults().AddAwaiter(Guid.NewGuid(), done.SetResult);
+            Console.Write(done.Task.Wait(20000) ? done.Task.Result.State.ToString() : "no state");
+            return;
+        }
         if (!args.Contains("pDgUser"))
         {
             Console.Write(dgConfig.DGhost + " " + dgConfig.DGport);

@@ -76,8 +76,20 @@ public class LibraryTests
             Ui.Do(wait, () => ((Button)Ui.Field(wait, "buttonStop")).PerformClick());
             Assert.True(stopped.Task.Wait(20000));
             Assert.Equal(dgTaskStateEnum.Exception, stopped.Task.Result.State);
+
+            // The DG server forgets a task in progress, as on a restart: the action gets no state
+            id = check.CheckIsso(user, Enumerable.Range(1, 10).ToArray(), new byte[0]);
+            var forgotten = new TaskCompletionSource<dgTaskState>();
+            results.AddAwaiter(id, forgotten.SetResult, "Расчет");
+            for (var until = DateTime.Now.AddSeconds(20); !Ui.Get(wait, () => ((Label)Ui.Field(wait, "labelDescription")).Text).StartsWith("Расчет") && DateTime.Now < until;)
+                System.Threading.Thread.Sleep(50);
+            ((System.Collections.Concurrent.ConcurrentDictionary<Guid, dgTaskState>)Ui.Field(App.Server.Dg, "tasks")).TryRemove(id, out _);
+            Assert.True(forgotten.Task.Wait(20000));
+            Assert.Null(forgotten.Task.Result);
             main.Helper.CloseWaitForm();
         }
+        // An unreachable DG server ends the polling with an Exception state
+        Assert.Equal("Exception", run("hostaddr:nohost.invalid awaiter"));
     }
 
     [Fact]
@@ -163,9 +175,17 @@ public class LibraryTests
     {
         Assert.True(new dgAccess { DateStart = DateTime.Now.AddDays(-1), DateEnd = DateTime.Now.AddDays(1) }.Actual);
         Assert.False(new dgAccess { DateStart = DateTime.Now.AddDays(1), DateEnd = DateTime.Now.AddDays(2) }.Actual);
-        Assert.False(new dgAccess { DateStart = DateTime.Now.AddDays(-2), DateEnd = DateTime.Today }.Actual);
+        Assert.True(new dgAccess { DateStart = DateTime.Now.AddDays(-2), DateEnd = DateTime.Today }.Actual);
+        Assert.False(new dgAccess { DateStart = DateTime.Now.AddDays(-2), DateEnd = DateTime.Today.AddDays(-1) }.Actual);
         Assert.True(isso.unlimit().isUnlimit);
         Assert.False(new isso { c_isso = 5 }.isUnlimit);
+    }
+
+    [Fact]
+    public void J15_Log_items_built_at_once_get_distinct_keys()
+    {
+        var items = Enumerable.Range(0, 1000).Select(i => new dgLogItem()).ToArray();
+        Assert.Equal(items.Length, items.Select(i => i.LogDate).Distinct().Count());
     }
 
     [Fact]

@@ -107,7 +107,7 @@ namespace DGmodule
 
         public void Run()
         {
-            // Not awaited. Exceptions raised while polling are not seen by the caller.
+            // Not awaited. A query that fails ends the polling with an Exception state for the action.
             RunAsync();
         }
 
@@ -115,23 +115,31 @@ namespace DGmodule
         {
             await Task.Run(() =>
             {
-                // Waits 2 s before the first query, then polls every 300 ms while the state is
-                // InProgress.
-                Task.Delay(2000).Wait();
-
-                var t = getResult.GetTaskState(this.Id);
-
-                // When the server returns null the loop is skipped and the done action receives
-                // null.
-                if (t != null)
+                dgTaskState t;
+                try
                 {
-                    while (t.State == dgTaskStateEnum.InProgress)
+                    // Waits 2 s before the first query, then polls every 300 ms while the state is
+                    // InProgress.
+                    Task.Delay(2000).Wait();
+
+                    t = getResult.GetTaskState(this.Id);
+
+                    // When the server returns null, at once or while polling, the loop ends and the
+                    // done action receives null.
+                    if (t != null)
                     {
-                        Task.Delay(300).Wait();
-                        t = getResult.GetTaskState(this.Id);
-                        // Progress is shown only when a description was given.
-                        if (!string.IsNullOrEmpty(waitDescr)) helper.UpdateDescrWaitForm(waitDescr, t.DonePercent);
+                        while (t != null && t.State == dgTaskStateEnum.InProgress)
+                        {
+                            Task.Delay(300).Wait();
+                            t = getResult.GetTaskState(this.Id);
+                            // Progress is shown only when a description was given.
+                            if (t != null && !string.IsNullOrEmpty(waitDescr)) helper.UpdateDescrWaitForm(waitDescr, t.DonePercent);
+                        }
                     }
+                }
+                catch (Exception ex)
+                {
+                    t = new dgTaskState { State = dgTaskStateEnum.Exception, Message = ex.Message };
                 }
 
                 // Runs on a thread-pool thread, so UI work inside the action has to be marshalled

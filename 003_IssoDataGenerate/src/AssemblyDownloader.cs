@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.IO;
 
 namespace IssoDataGenerate
@@ -9,11 +10,14 @@ namespace IssoDataGenerate
         
         string assemblyName;
 
+        // Finished приходит в поток, создавший загрузчик, когда подписчик уже подписан
+        AsyncOperation operation = AsyncOperationManager.CreateOperation(null);
+
         public AssemblyDownloader(string name)
         {
             this.assemblyName = name;
 
-            Start();
+            System.Threading.Tasks.Task.Run(Start);
         }
 
         private void Start()
@@ -46,8 +50,11 @@ namespace IssoDataGenerate
                 Console.WriteLine($"Error loading assembly {assemblyName}: {ex.Message}");
             }
 
-            if(Finished != null)
-                Finished(this, null);
+            operation.PostOperationCompleted(_ =>
+            {
+                if(Finished != null)
+                    Finished(this, null);
+            }, null);
         }
     }
 }

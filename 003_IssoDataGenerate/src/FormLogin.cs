@@ -140,6 +140,13 @@ namespace IssoDataGenerate
                 fileThreads++;
             }
 
+            // Ждем окончания загрузки всех сборок
+            while (fileThreads > 0)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+
             // оставляем только тех файлов, что нуждаются в синхронизации
             list.AList.RemoveAll(item => clientAssemblies.IndexOf(AisModuleCore.aisAppCoordinator.AppDir + @"\" + item.name) != -1);
 

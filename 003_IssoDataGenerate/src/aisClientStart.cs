@@ -106,6 +106,7 @@ namespace IssoDataGenerate
             }
             if (skipCount > 5)
             {
+                timer.Stop();
                 MessageBox.Show("Ошибка связи с сервером. Приложение будет закрыто.", aisAppCoordinator.Instance.AppName, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 //закрываемся
                 if (aisUICoordinator.Instance.ApplicationForm.InvokeRequired)

@@ -56,10 +56,11 @@ namespace IssoDataGenerate
                 Directory.CreateDirectory(zipPath);
 
                 var fileDest = Path.Combine(zipPath, "update.zip");
-                var fileStream = File.Create(fileDest);
-                rsp.Seek(0, SeekOrigin.Begin);
-                rsp.CopyTo(fileStream);
-                fileStream.Close();
+                using (var fileStream = File.Create(fileDest))
+                {
+                    rsp.Seek(0, SeekOrigin.Begin);
+                    rsp.CopyTo(fileStream);
+                }
                 ZipFile.ExtractToDirectory(Path.Combine(zipPath, "update.zip"), zipPath);
                 File.Delete(Path.Combine(zipPath, "update.zip"));
                 return true;
@@ -83,10 +84,13 @@ namespace IssoDataGenerate
                     {
                         if (getUpdate())
                             Process.Start(updateClnExe);
+                        else
+                            MessageBox.Show("Обновление приложения не загружено", Application.OpenForms[0].Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         return false;
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        MessageBox.Show("Обновление приложения не загружено: " + ex.Message, Application.OpenForms[0].Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         return false;
                     }
                 }

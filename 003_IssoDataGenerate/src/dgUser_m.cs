@@ -249,12 +249,12 @@ namespace IssoDataGenerate
                                 }
                             }
                         }
-                        users.RemoveAll(i => i.Source != UserSource.ABDM);
                     }
                     catch (Exception ex)
                     {
                         Console.WriteLine(ex);
                     }
+                    users.RemoveAll(i => i.Source != UserSource.ABDM);
                 }
                 else
                     users.RemoveAll(i => i.Source != UserSource.AisIsso);

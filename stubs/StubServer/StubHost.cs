@@ -17,6 +17,7 @@ namespace StubServer
         public string Dir { get; } = AppDomain.CurrentDomain.BaseDirectory;
         public StubData Data { get; }
         public List<string> Log { get; } = new List<string>();
+        public DgService Dg { get; private set; }
 
         public StubHost() { Data = StubData.Load(Path.Combine(Dir, "data.json")); }
 
@@ -33,7 +34,7 @@ namespace StubServer
             clientStart.Open();
 
             // The DG server's contracts share one listener, so one binding.
-            var dg = new ServiceHost(new DgService(this));
+            var dg = new ServiceHost(Dg = new DgService(this));
             var binding = aisBinding.Binding();
             dg.AddServiceEndpoint(typeof(IdgCommon), binding, aisBinding.Address("localhost", dgConfig.DGport));
             dg.AddServiceEndpoint(typeof(IdgCheckIsso), binding, aisBinding.Address("localhost", dgConfig.DGport));

@@ -31,11 +31,11 @@ namespace MelmeLix.Models
         public DateTime DateEnd { get; set; }
 
         /// <summary>
-        /// Computed and not stored; both ends are inclusive. If DateEnd holds only a date (time
-        /// 00:00), Actual is already false during that last day.
+        /// Computed and not stored; both ends are inclusive: DateEnd holds a date, so its whole day
+        /// counts.
         /// </summary>
         [NotMapped]
-        public bool Actual { get => DateStart <= DateTime.Now && DateEnd >= DateTime.Now; }
+        public bool Actual { get => DateStart <= DateTime.Now && DateEnd >= DateTime.Today; }
 
         public int[] CList { get; set; }
 

@@ -15,11 +15,23 @@ namespace MelmeLix.Models
         public DateTime FinishedDate { get; set; }
 
         /// <summary>
-        /// LogDate is the key and defaults to the moment of construction, so two items built in the
-        /// same clock tick collide unless one is given another LogDate.
+        /// LogDate is the key and defaults to the moment of construction; an item built in the same
+        /// clock tick as the one before it gets the next tick, so the keys stay apart.
         /// </summary>
         [Key]
-        public DateTime LogDate { get; set; } = DateTime.Now;
+        public DateTime LogDate { get; set; } = NextLogDate();
+
+        static readonly object sync = new object();
+        static DateTime lastLogDate;
+
+        static DateTime NextLogDate()
+        {
+            lock (sync)
+            {
+                var now = DateTime.Now;
+                return lastLogDate = now > lastLogDate ? now : lastLogDate.AddTicks(1);
+            }
+        }
     }
 
 }
