@@ -10,5 +10,5 @@ export MONO_IOMAP=all
 SERVER=$!
 trap 'kill $SERVER' EXIT
 sleep 3
-cd 003_IssoDataGenerate/bin/Debug/net48
+cd IssoDataGenerate/bin/Debug/net48
 if [ -n "$DISPLAY" ]; then mono IssoDataGenerate.exe "$@"; else xvfb-run -a -s "-noreset -screen 0 1280x1024x24" mono IssoDataGenerate.exe "$@"; fi
