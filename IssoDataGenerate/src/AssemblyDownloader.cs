@@ -31,12 +31,12 @@ namespace IssoDataGenerate
                 byte[] fileHash = File.Exists(filePath) ? IAis7Connect.ais7Assembly.GetFileHash(filePath) : null;
 
                 // Сервер сравнивает хэши и возвращает сборку только при их различии
-                using (MemoryStream job = AisModuleCore.aisAppCoordinator.Instance.GetModule<aisClientStart>().LoadAssembly(assemblyName, fileHash))
+                using (MemoryStream assemblyStream = AisModuleCore.aisAppCoordinator.Instance.GetModule<aisClientStart>().LoadAssembly(assemblyName, fileHash))
                 {
                     // Если поток пуст, хэши сервера и клиента совпали
-                    if (job != null)
+                    if (assemblyStream != null)
                     {
-                        File.WriteAllBytes(filePath, job.ToArray());
+                        File.WriteAllBytes(filePath, assemblyStream.ToArray());
                         Console.WriteLine($"Assembly {assemblyName} loaded.");
                     }
                     else

@@ -9,8 +9,6 @@ using DevExpress.XtraEditors;
 using DGmodule;
 using IAis7Connect;
 
-using aisMyDocumentsSetting = IssoDataGenerate.Properties.Settings;
-
 namespace IssoDataGenerate
 {
     public class FormLogin : DevExpress.XtraEditors.XtraForm
@@ -61,8 +59,8 @@ namespace IssoDataGenerate
                 Properties.Settings.Default.serverHost = string.Join(";", newServerHost.ToArray());
                 Properties.Settings.Default.Save();
 
-                dgConfig.UserId = aisMyDocumentsSetting.Default.userId;
-                dgConfig.abdmUserId = aisMyDocumentsSetting.Default.abdmUser;
+                dgConfig.UserId = Properties.Settings.Default.userId;
+                dgConfig.abdmUserId = Properties.Settings.Default.abdmUser;
 
                 dgConfig.FilterType = (ColumnFilterType)Properties.Settings.Default.filterType;
 

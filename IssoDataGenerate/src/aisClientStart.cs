@@ -118,19 +118,19 @@ namespace IssoDataGenerate
             if (serverMessages != null && serverMessages.Count > 0)
             {
                 //call the callback interface
-                Assembly callbacAssembly = Assembly.LoadFrom(aisAppCoordinator.UserAppDir + "\\Ais7ClientModuleCallback.dll");
-                if (callbacAssembly == null) return;
-                Type consoleModuleType = callbacAssembly.GetType("Ais7ClientModuleCallback.ais7ClientModuleCallback");
-                if (consoleModuleType == null) return;
-                var method = typeof(aisAppCoordinator).GetMethod("GetModule", new Type[0]).MakeGenericMethod(consoleModuleType);
+                Assembly callbackAssembly = Assembly.LoadFrom(aisAppCoordinator.UserAppDir + "\\Ais7ClientModuleCallback.dll");
+                if (callbackAssembly == null) return;
+                Type callbackModuleType = callbackAssembly.GetType("Ais7ClientModuleCallback.ais7ClientModuleCallback");
+                if (callbackModuleType == null) return;
+                var method = typeof(aisAppCoordinator).GetMethod("GetModule", new Type[0]).MakeGenericMethod(callbackModuleType);
                 var module = (aisModule)method.Invoke(aisAppCoordinator.Instance, null);
                 if (module != null)
                 {
-                    MethodInfo getMethod = consoleModuleType.GetMethod("doMessage");
+                    MethodInfo doMessageMethod = callbackModuleType.GetMethod("doMessage");
                     try
                     {
                         while (serverMessages.Count > 0)
-                            getMethod.Invoke(module, new object[] { serverMessages.Dequeue() });
+                            doMessageMethod.Invoke(module, new object[] { serverMessages.Dequeue() });
                     }
                     catch (Exception ex)
                     {

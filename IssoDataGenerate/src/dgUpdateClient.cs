@@ -16,7 +16,7 @@ namespace IssoDataGenerate
     {
         string baseAddr = "https://portal.example";
 
-        Version getPortalVersionAsync()
+        Version getPortalVersion()
         {
             try
             {
@@ -32,10 +32,10 @@ namespace IssoDataGenerate
                 return new Version();
             }
         }
-        bool needUpdateAsync()
+        bool needUpdate()
         {
             Version appVersion = Assembly.GetAssembly(typeof(IdgModule)).GetName().Version;
-            Version newVersion = getPortalVersionAsync();
+            Version newVersion = getPortalVersion();
             return newVersion > appVersion;
         }
 
@@ -73,7 +73,7 @@ namespace IssoDataGenerate
 
         public bool execute()
         {
-            if (System.IO.File.Exists(updateClnExe) && needUpdateAsync())
+            if (System.IO.File.Exists(updateClnExe) && needUpdate())
             {
                 if (MessageBox.Show("Имеется обновление приложения. Обновление будет автоматически загружено и установлено", 
                     Application.OpenForms[0].Text, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.Cancel)
