@@ -346,8 +346,7 @@ namespace DGmodule
             {
                 // The filter runs before the portal is asked, so the counts shown to the user
                 // refer to the filtered list.
-                var flt = filterFn(source).ToArray();
-                source = flt;
+                source = filterFn(source).ToArray();
             }
 
             // Exceptions from the portal request propagate to the caller.

@@ -51,7 +51,7 @@ namespace IssoDataGenerate
 
                 // Сохраним список адресов
                 var newServerHost = new List<string>(textBoxAddrWCF.Properties.Items.Cast<string>());
-                var pos = newServerHost.ConvertAll(i => i.ToLower()).ToList().IndexOf(textBoxAddrWCF.Text.ToLower());
+                var pos = newServerHost.ConvertAll(i => i.ToLower()).IndexOf(textBoxAddrWCF.Text.ToLower());
                 if (pos >= 0) newServerHost.RemoveAt(pos);
                 newServerHost.Insert(0, textBoxAddrWCF.Text);
                 

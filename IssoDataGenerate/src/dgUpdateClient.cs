@@ -1,4 +1,3 @@
-using IssoDataGenerate;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -24,8 +23,7 @@ namespace IssoDataGenerate
                 var client = new HttpClient();
                 var response = client.GetAsync(address).Result;
                 var rsp = response.Content.ReadAsStringAsync().Result;
-                var res = JsonConvert.DeserializeObject<Version>(rsp);
-                return res;
+                return JsonConvert.DeserializeObject<Version>(rsp);
             }
             catch
             {
@@ -61,8 +59,8 @@ namespace IssoDataGenerate
                     rsp.Seek(0, SeekOrigin.Begin);
                     rsp.CopyTo(fileStream);
                 }
-                ZipFile.ExtractToDirectory(Path.Combine(zipPath, "update.zip"), zipPath);
-                File.Delete(Path.Combine(zipPath, "update.zip"));
+                ZipFile.ExtractToDirectory(fileDest, zipPath);
+                File.Delete(fileDest);
                 return true;
             }
             else

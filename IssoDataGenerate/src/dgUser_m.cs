@@ -159,8 +159,7 @@ namespace IssoDataGenerate
                             try
                             {
                                 var result = streamReader.ReadToEnd();
-                                var rsp = Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<portalUser>>(result);
-                                return rsp;
+                                return Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<portalUser>>(result);
                             }
                             catch
                             {
@@ -216,7 +215,7 @@ namespace IssoDataGenerate
 
                 var issoUsers = new portalIntegration().getUsers(dgHelper.KeyID);
                 if (issoUsers!=null)
-                    users.AddRange(issoUsers.ToArray());
+                    users.AddRange(issoUsers);
 
                 //если мы в АБДМ подтягиваем еще и пользователей АБДМ
                 if (aisAppCoordinator.Instance.DatabaseId == 10)

@@ -25,7 +25,7 @@ namespace IssoDataGenerate
                 cb.ValueMember = "Value";
                 cb.DisplayMember = "Name";
                 cb.DataSource =
-                    ((DGmodule.ColumnFilterType[])Enum.GetValues(typeof(DGmodule.ColumnFilterType))).Cast<DGmodule.ColumnFilterType>().Select
+                    ((DGmodule.ColumnFilterType[])Enum.GetValues(typeof(DGmodule.ColumnFilterType))).Select
                     (i => new item
                     {
                         Value = i,
