@@ -30,7 +30,7 @@ public class LibraryTests
     }
 
     [Fact]
-    public void J14_DGhost_comes_from_a_hostaddr_argument_or_the_portal_and_DGport_from_the_dgport_setting_or_7779()
+    public void DGhost_comes_from_a_hostaddr_argument_or_the_portal_and_DGport_from_the_dgport_setting_or_7779()
     {
         Assert.Equal("localhost", dgConfig.DGhost);
         Assert.Equal("srv1 7779", run("HostAddr:srv1"));
@@ -42,13 +42,13 @@ public class LibraryTests
     }
 
     [Fact]
-    public void J7_pDgUser_falls_back_to_the_saved_user_read_only_when_the_DG_server_is_down()
+    public void pDgUser_falls_back_to_the_saved_user_read_only_when_the_DG_server_is_down()
     {
         Assert.Equal("True petrov", run("hostaddr:nohost.invalid pDgUser"));
     }
 
     [Fact]
-    public void J13_A_task_is_polled_to_its_end_with_progress_on_the_wait_form_and_a_stopped_one_ends_in_Exception()
+    public void A_task_is_polled_to_its_end_with_progress_on_the_wait_form_and_a_stopped_one_ends_in_Exception()
     {
         using (var main = new MainWindow())
         {
@@ -93,7 +93,7 @@ public class LibraryTests
     }
 
     [Fact]
-    public void J11_GetAvailableIssoListEx_gives_the_permitted_part_and_a_refusal_raises_the_rights_error()
+    public void GetAvailableIssoListEx_gives_the_permitted_part_and_a_refusal_raises_the_rights_error()
     {
         dgHelper.KeyID = 1001;
         Assert.Equal(new[] { 1, 2 }, dgHelper.GetAvailableIssoListEx(new[] { 1, 2, 9 }, dgModuleID.CheckIssoList));
@@ -103,7 +103,7 @@ public class LibraryTests
     }
 
     [Fact]
-    public void J11_GetIssoList_asks_about_the_active_document_s_selection_and_returns_the_permitted_part()
+    public void GetIssoList_asks_about_the_active_document_s_selection_and_returns_the_permitted_part()
     {
         dgHelper.KeyID = 1001;
         using (var main = new MainWindow())
@@ -133,7 +133,7 @@ public class LibraryTests
     }
 
     [Fact]
-    public void J16_The_rights_client_counts_active_contracts_and_falls_back_to_the_saved_list_when_the_service_is_down()
+    public void The_rights_client_counts_active_contracts_and_falls_back_to_the_saved_list_when_the_service_is_down()
     {
         var client = new dgApiUserRightsClient();
         var user = new dgUser { KeyID = 1001 };
@@ -151,7 +151,7 @@ public class LibraryTests
     }
 
     [Fact]
-    public void J15_dgNClasses_takes_the_least_classes_skipping_NaN_and_Kn_at_the_least_K1()
+    public void dgNClasses_takes_the_least_classes_skipping_NaN_and_Kn_at_the_least_K1()
     {
         var classes = new dgNClasses { classes = new[] {
             new dgNClassItem { k1 = 3, k2 = double.NaN, k3 = 5, kn = 40 },
@@ -163,7 +163,7 @@ public class LibraryTests
     }
 
     [Fact]
-    public void J15_dgUser_Name_joins_the_given_names_or_shows_the_UserID()
+    public void dgUser_Name_joins_the_given_names_or_shows_the_UserID()
     {
         Assert.Equal("Иван Иванов", new dgUser { UserID = "ivanov", FName = "Иван", LName = "Иванов" }.Name);
         Assert.Equal("Иванов", new dgUser { UserID = "ivanov", FName = "", LName = "Иванов" }.ToString());
@@ -171,7 +171,7 @@ public class LibraryTests
     }
 
     [Fact]
-    public void J15_dgAccess_is_Actual_only_between_its_dates_and_isso_unlimit_marks_all_structures()
+    public void dgAccess_is_Actual_only_between_its_dates_and_isso_unlimit_marks_all_structures()
     {
         Assert.True(new dgAccess { DateStart = DateTime.Now.AddDays(-1), DateEnd = DateTime.Now.AddDays(1) }.Actual);
         Assert.False(new dgAccess { DateStart = DateTime.Now.AddDays(1), DateEnd = DateTime.Now.AddDays(2) }.Actual);
@@ -182,14 +182,14 @@ public class LibraryTests
     }
 
     [Fact]
-    public void J15_Log_items_built_at_once_get_distinct_keys()
+    public void Log_items_built_at_once_get_distinct_keys()
     {
         var items = Enumerable.Range(0, 1000).Select(i => new dgLogItem()).ToArray();
         Assert.Equal(items.Length, items.Select(i => i.LogDate).Distinct().Count());
     }
 
     [Fact]
-    public void J15_A_report_document_adds_DoPrint_to_the_main_bar_and_shows_its_preview_first()
+    public void A_report_document_adds_DoPrint_to_the_main_bar_and_shows_its_preview_first()
     {
         var report = new dgReportDocument(new System.ComponentModel.Container(), new XtraReport());
         Assert.Equal(new[] { dgBarItem.dgMain, dgBarItem.DoPrint }, report.Bars);
@@ -197,7 +197,7 @@ public class LibraryTests
     }
 
     [Fact]
-    public void J15_The_contracts_reach_the_DG_server_through_aisBinding_Connect()
+    public void The_contracts_reach_the_DG_server_through_aisBinding_Connect()
     {
         var common = aisBinding.Connect<IdgCommon>(dgConfig.DGhost, dgConfig.DGport);
         Assert.Equal(new[] { 1, 2 }, common.GetAvailableIssoList(new dgUser { KeyID = 1001 }, new[] { 1, 2, 9 }, dgModuleID.CheckIssoList));

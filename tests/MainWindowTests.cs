@@ -35,7 +35,7 @@ class IssoDocument : dgDocument
 public class MainWindowTests
 {
     [Fact]
-    public void J8_A_module_item_lands_in_a_new_disabled_group_enabled_while_a_document_naming_it_is_active_and_scrolled_to()
+    public void A_module_item_lands_in_a_new_disabled_group_enabled_while_a_document_naming_it_is_active_and_scrolled_to()
     {
         using (var main = new MainWindow())
         {
@@ -60,7 +60,7 @@ public class MainWindowTests
     }
 
     [Fact]
-    public void J9_AddDocument_from_a_worker_thread_adds_a_tab()
+    public void AddDocument_from_a_worker_thread_adds_a_tab()
     {
         using (var main = new MainWindow())
         {
@@ -72,7 +72,7 @@ public class MainWindowTests
     }
 
     [Fact]
-    public void J10_The_wait_form_shows_updates_takes_an_id_and_closes()
+    public void The_wait_form_shows_updates_takes_an_id_and_closes()
     {
         using (var main = new MainWindow())
         {
@@ -96,7 +96,7 @@ public class MainWindowTests
     }
 
     [Fact]
-    public void J12_A_report_gets_an_active_tab_with_the_print_group_and_an_export_writes_the_chosen_file()
+    public void A_report_gets_an_active_tab_with_the_print_group_and_an_export_writes_the_chosen_file()
     {
         var file = Path.Combine(Path.GetTempPath(), "report.xlsx");
         File.Delete(file);
@@ -119,7 +119,7 @@ public class MainWindowTests
     static string[] names(parameter p) => ((System.Collections.IEnumerable)editor(p).DataSource).Cast<object>().Select(i => (string)i.GetType().GetProperty("Name").GetValue(i)).ToArray();
 
     [Fact]
-    public void J7_About_opens_from_the_ribbon_with_three_settings_and_saves_a_new_filter_type()
+    public void About_opens_from_the_ribbon_with_three_settings_and_saves_a_new_filter_type()
     {
         dgHelper.KeyID = 1001;
         aisAppCoordinator.Instance.DatabaseId = 1;
@@ -142,7 +142,7 @@ public class MainWindowTests
     }
 
     [Fact]
-    public void J7_pAbdmUser_takes_the_registry_users_in_data_set_10_and_the_portal_s_own_otherwise()
+    public void pAbdmUser_takes_the_registry_users_in_data_set_10_and_the_portal_s_own_otherwise()
     {
         dgHelper.KeyID = 1001;
         aisAppCoordinator.Instance.DatabaseId = 10;

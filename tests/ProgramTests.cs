@@ -32,7 +32,7 @@ public class ProgramTests
     static int downloads(string file) { lock (App.Server.Log) return App.Server.Log.Count(l => l == "LoadAssembly " + file); }
 
     [Fact]
-    public void J1_Main_sets_up_the_framework_and_shows_the_login_window()
+    public void Main_sets_up_the_framework_and_shows_the_login_window()
     {
         App.Start(login => Ui.Do(login, () =>
         {
@@ -45,7 +45,7 @@ public class ProgramTests
     }
 
     [Fact]
-    public void J2_An_address_lists_its_data_sets_with_the_saved_one_preselected_or_the_servers_own_message()
+    public void An_address_lists_its_data_sets_with_the_saved_one_preselected_or_the_servers_own_message()
     {
         Settings.Default.dbSet = 10;
         App.Login(login =>
@@ -77,7 +77,7 @@ public class ProgramTests
     }
 
     [Fact]
-    public void J3_Sign_in_refuses_a_closed_data_set_and_otherwise_syncs_the_modules_and_stops_at_the_licence_check()
+    public void Sign_in_refuses_a_closed_data_set_and_otherwise_syncs_the_modules_and_stops_at_the_licence_check()
     {
         foreach (var dll in Directory.GetFiles(aisAppCoordinator.UserAppDir, "*.dll")) File.Delete(dll);
         Settings.Default.serverHost = "nohost.invalid;localhost";
@@ -95,7 +95,7 @@ public class ProgramTests
     }
 
     [Fact]
-    public void J4_A_newer_version_on_the_portal_is_downloaded_unpacked_and_handed_to_the_updater()
+    public void A_newer_version_on_the_portal_is_downloaded_unpacked_and_handed_to_the_updater()
     {
         var dir = AppDomain.CurrentDomain.BaseDirectory;
         File.Delete(Path.Combine(dir, "whatsnew.txt"));
@@ -117,7 +117,7 @@ public class ProgramTests
     }
 
     [Fact]
-    public void J5_Keep_alive_hands_server_messages_to_the_callback_module_and_closing_the_main_window_disconnects()
+    public void Keep_alive_hands_server_messages_to_the_callback_module_and_closing_the_main_window_disconnects()
     {
         App.Login(login => Assert.StartsWith("Лицензионный ключ SenseLock не обнаружен", signIn(login, 1)));
         Assert.Equal("Сервер будет перезапущен в 22:00", Ui.Answer());
