@@ -162,10 +162,10 @@ namespace IssoDataGenerate
                 AisModuleCore.aisAppCoordinator.Instance.AddMouleType(typeof(dgGetResults));
 
 
-                string[] moduleFileList = files.Where(i => dgDllList.Any(dg => i.ToLower().Contains(dg + ".dll"))).ToArray();
+                List<string> moduleFileList = files.Where(i => dgDllList.Any(dg => i.ToLower().Contains(dg + ".dll"))).ToList();
                 
                 // Загружаем клиентские модули
-                AisModuleCore.aisAppCoordinator.Instance.LoadModuleTypes(typeof(AisModuleCore.aisClientModule), moduleFileList.ToList(), false);
+                AisModuleCore.aisAppCoordinator.Instance.LoadModuleTypes(typeof(AisModuleCore.aisClientModule), moduleFileList, false);
                 
                 // Загружаем прикладные модули
                 AisModuleCore.aisAppCoordinator.Instance.LoadModuleTypes(typeof(MelmeLix.IdgModule), files, false);
